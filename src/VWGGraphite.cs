@@ -1,0 +1,31 @@
+using Gizmox.WebGUI.Common;
+using Gizmox.WebGUI.Common.Interfaces;
+using Gizmox.WebGUI.Common.Resources;
+using Gizmox.WebGUI.Forms.Themes;
+using RenvoNor.Themes.Server;
+
+namespace RenvoNor.Themes
+{
+    /// <summary>
+    /// Represents a graphite skin.
+    /// </summary>
+    public class VWGGraphite : Graphite
+    {
+        #region Methods
+
+        private void InitializeComponent()
+        {
+        }
+
+        #endregion
+
+        #region Ctor
+
+        /// <summary>
+        /// Ctor.
+        /// </summary>
+        public VWGGraphite()
+        { }
+        #endregion
+    }
+}
