@@ -138,14 +138,12 @@ namespace RenvoNor.Themes.Server
                     {
                         System.Web.HttpContext.Current.Session["SyncfusionTheme"] = value.Replace("-", "_");
 
-                        // VWGContext.Current is used here without a null check, before the null
-                        // test below.
-                        string strCurrentTheme = VWGContext.Current.CurrentTheme;
-
                         RenvoNorContext objContext = (RenvoNorContext)VWGContext.Current;
 
                         if (objContext != null)
                         {
+                            string strCurrentTheme = objContext.CurrentTheme;
+
                             // Bumping the cache version and forcing a refresh make clients load
                             // resources again under the new theme.
                             ClearApplicationCache();

@@ -92,11 +92,10 @@ namespace RenvoNor.ResourceLoader
         private PlaceHolderList mobjStyleRegexReplacements = new PlaceHolderList();
 
         /// <summary>
-        /// The flag is ignored here and the base is registered under the SFLoader type name, not
-        /// this one.
+        /// The flag is ignored here; the base is registered under this type's name.
         /// </summary>
         public EmbeddedLoaderBase(bool blnSkipInitialize)
-            : base(typeof(SFLoader).FullName, typeof(SFLoader))
+            : base(typeof(EmbeddedLoaderBase).FullName, typeof(EmbeddedLoaderBase))
         {
 
         }
@@ -134,17 +133,17 @@ namespace RenvoNor.ResourceLoader
         {
             NameValueCollection objQueryString = objContext.HostContext.Request.QueryString;
             mstrResourceType = HttpUtility.UrlDecode(objQueryString[RESOURCE_TYPE]);
-            // PerformPathReplacements calls Replace on its input, so a request without a BP
-            // parameter fails here, before the null check below can apply.
-            mstrBasepath = HttpUtility.UrlDecode(PerformPathReplacements(objQueryString[BASEPATH]));
+            mstrBasepath = objQueryString[BASEPATH];
             mstrResourceName = HttpUtility.UrlDecode(PerformNameReplacements(objQueryString[RESOURCE_NAME]));
 
             // A missing TP parameter becomes empty, so WriteContent treats the resource as binary.
             if (mstrResourceType == null)
                 mstrResourceType = string.Empty;
 
+            // A missing BP parameter becomes an empty base path before the path replacements.
             if (mstrBasepath == null)
                 mstrBasepath = string.Empty;
+            mstrBasepath = HttpUtility.UrlDecode(PerformPathReplacements(mstrBasepath));
 
             // The mime type is derived from the resource name alone, after name replacements.
             Write(objContext, Gizmox.WebGUI.CommonUtils.GetMimeType(mstrResourceName));
