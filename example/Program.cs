@@ -66,11 +66,6 @@ namespace RenvoNor.Themes.Example
             strHead = objRequest.Head.ToString();
             return objRequest.Body.ToArray();
         }
-
-        public override object InitializeLifetimeService()
-        {
-            return null;
-        }
     }
 
     /// <summary>

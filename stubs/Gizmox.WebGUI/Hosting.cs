@@ -16,14 +16,6 @@ namespace Gizmox.WebGUI.Hosting
             mobjHttpContext = objHttpContext;
         }
 
-        public HttpContext HttpContext
-        {
-            get
-            {
-                return mobjHttpContext;
-            }
-        }
-
         public HttpRequest Request
         {
             get
