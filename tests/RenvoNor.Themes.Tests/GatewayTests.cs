@@ -26,6 +26,8 @@ namespace RenvoNor.Themes.Tests
             Assert.Contains("flat-lime theme", strStyle);
             Assert.Contains("url('" + GATEWAY + "?" + IMAGES + "&RN=sprite.png')", strStyle);
             Assert.Contains("url('" + GATEWAY + "?" + IMAGES + "&RN=arrow.png')", strStyle);
+            // A minified line: a common image url without a query, then another image url with a query.
+            Assert.Contains(".e-check{background-image:url('" + GATEWAY + "?" + IMAGES + "&RN=arrow.png')}.e-radio{background-image:url('images/radio.png?v=2')}", strStyle);
             Assert.DoesNotContain("common-images/", strStyle);
         }
 

@@ -76,9 +76,10 @@ namespace RenvoNor.ResourceLoader
             NamePlaceHolders.Add(new PlaceHolder("[%Theme]", RenvoNorContext.SyncFusionTheme.Replace("-","_")));
             NamePlaceHolders.Add(new PlaceHolder("/", "."));
 
-            // Handles url('common-images/x.png?v=1') by dropping the query part. It must run
-            // before the next rule, which would otherwise keep '?v=1' inside the name.
-            StyleRegexReplacements.Add(new PlaceHolder("(url\\(')common-images/(.+?)\\?.*?('\\))", string.Format("$1{0}?{1}={2}&{3}=$2$3", GATEWAY_URL, BASEPATH, IMAGES_BASEPATH, RESOURCE_NAME)));
+            // Handles url('common-images/x.png?v=1') by dropping the query part; the name stops at
+            // the url's quote. It must run before the next rule, which would otherwise keep '?v=1'
+            // inside the name.
+            StyleRegexReplacements.Add(new PlaceHolder("(url\\(')common-images/([^']+?)\\?.*?('\\))", string.Format("$1{0}?{1}={2}&{3}=$2$3", GATEWAY_URL, BASEPATH, IMAGES_BASEPATH, RESOURCE_NAME)));
             // Points url('common-images/x.png') at this gateway with the images base path and the
             // file name as parameters.
             StyleRegexReplacements.Add(new PlaceHolder("(url\\(')common-images/(.+?)('\\))", string.Format("$1{0}?{1}={2}&{3}=$2$3", GATEWAY_URL, BASEPATH, IMAGES_BASEPATH, RESOURCE_NAME)));
