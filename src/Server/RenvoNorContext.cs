@@ -132,9 +132,8 @@ namespace RenvoNor.Themes.Server
             {
                 if (System.Web.HttpContext.Current != null && System.Web.HttpContext.Current.Session != null)
                 {
-                    // This compares the raw value with the stored underscore form, so a theme
-                    // containing dashes always counts as changed.
-                    if ((string)System.Web.HttpContext.Current.Session["SyncfusionTheme"] != value)
+                    // The session holds the underscore form, so the value is compared in that form.
+                    if ((string)System.Web.HttpContext.Current.Session["SyncfusionTheme"] != value.Replace("-", "_"))
                     {
                         System.Web.HttpContext.Current.Session["SyncfusionTheme"] = value.Replace("-", "_");
 

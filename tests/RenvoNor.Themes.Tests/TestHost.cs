@@ -133,6 +133,8 @@ namespace RenvoNor.Themes.Tests
                 return base.IStaticGatewayGetGatewayHandler(objContext);
 
             RenvoNorContext.SyncFusionTheme = strTheme;
+            // Set again, as a page that sets its theme on each request does: the same theme is no change.
+            RenvoNorContext.SyncFusionTheme = strTheme;
 
             HttpResponse objResponse = objContext.HostContext.Response;
             objResponse.AppendHeader("X-Session-Theme", (string)HttpContext.Current.Session["SyncfusionTheme"]);
