@@ -52,13 +52,22 @@ namespace RenvoNor.Themes.Server
             // Go over assemblies
             foreach (Assembly objAssembly in objAssemblies)
             {
-                // GetTypes loads every type in each loaded assembly. Only assemblies already
-                // loaded at this moment are scanned.
-                Type[] objTypes = objAssembly.GetTypes();
+                // GetTypes loads every type in each loaded assembly; where some can't be loaded,
+                // those that can are scanned. Only assemblies already loaded at this moment are
+                // scanned.
+                Type[] objTypes;
+                try
+                {
+                    objTypes = objAssembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException objException)
+                {
+                    objTypes = objException.Types;
+                }
                 foreach (Type objType in objTypes)
                 {
                     // Check only types in the RenvoNor namespaces
-                    if (objType.Namespace != null && objType.Namespace.StartsWith("RenvoNor"))
+                    if (objType != null && objType.Namespace != null && objType.Namespace.StartsWith("RenvoNor"))
                     {
                         bool blnImplementsAbstractGateway = false;
                         Type[] objTypeInterfaces = objType.GetInterfaces();

@@ -40,7 +40,8 @@ namespace RenvoNor.Themes.Tests
         [Fact]
         public void InitializeStaticGatewaysCreatesRenvoNorGatewaysOnceAndTheyAreServed()
         {
-            TestHost objHost = TestHost.Create<TestHost>();
+            // Without xunit.assert.dll, not all of this assembly's types can be loaded.
+            TestHost objHost = TestHost.Create<TestHost>(null, "xunit.assert.dll");
 
             // The example's start has called it once already.
             Assert.Equal(1, objHost.TestGatewayInstances);

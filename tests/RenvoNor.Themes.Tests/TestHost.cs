@@ -36,13 +36,17 @@ namespace RenvoNor.Themes.Tests
             return strFolder;
         }
 
-        public static T Create<T>(Action<XElement> objConfigChange = null) where T : ExampleHost
+        /// <summary>
+        /// Makes a host over a copy of the example's application, without the assembly strLeftOut if
+        /// it is given.
+        /// </summary>
+        public static T Create<T>(Action<XElement> objConfigChange = null, string strLeftOut = null) where T : ExampleHost
         {
             string strOutput = AppDomain.CurrentDomain.BaseDirectory;
             string strFolder = Path.Combine(mstrHostsFolder, Interlocked.Increment(ref mintHosts).ToString());
             Directory.CreateDirectory(Path.Combine(strFolder, "bin"));
             foreach (string strFile in Directory.GetFiles(strOutput))
-                if (strFile.EndsWith(".dll") || strFile.EndsWith(".exe"))
+                if ((strFile.EndsWith(".dll") || strFile.EndsWith(".exe")) && Path.GetFileName(strFile) != strLeftOut)
                     File.Copy(strFile, Path.Combine(strFolder, "bin", Path.GetFileName(strFile)));
 
             XDocument objConfig = XDocument.Load(Path.Combine(strOutput, "example", "Web.config"));
@@ -96,6 +100,13 @@ namespace RenvoNor.Themes.Tests
                 HttpContext.Current = null;
             }
         }
+    }
+
+    /// <summary>
+    /// A type of this assembly that can't be loaded in a host made without xunit.assert.dll.
+    /// </summary>
+    public class NeedsXunitAssert : Xunit.Sdk.IAssertionException
+    {
     }
 
     /// <summary>
