@@ -45,7 +45,8 @@ namespace RenvoNor.Themes.Server
         public RenvoNorContext(HostContext objHostContext)
             : base(objHostContext)
         {
-            BuildScriptLoads();
+            lock (mobjDynamicPreScripts)
+                BuildScriptLoads();
             StaticGatewayKickstart();
         }
         #endregion
@@ -317,8 +318,8 @@ namespace RenvoNor.Themes.Server
         /// </summary>
         private void BuildScriptLoads()
         {
-            // This check and the later flag set are not locked, so concurrent first requests can
-            // both clear and refill the shared lists.
+            // The constructor calls this under a lock on the shared lists, so concurrent first
+            // requests build them once.
             if (mblnDynamicIncludesInitialized)
                 return;
 
