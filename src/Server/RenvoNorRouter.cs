@@ -69,7 +69,7 @@ namespace RenvoNor.Themes.Server
                     // Check only types in the RenvoNor namespaces
                     if (objType != null && objType.Namespace != null && objType.Namespace.StartsWith("RenvoNor"))
                     {
-                        bool blnImplementsAbstractGateway = false;
+                        bool blnImplementsStaticGateway = false;
                         Type[] objTypeInterfaces = objType.GetInterfaces();
                         foreach (Type objTypeInterface in objTypeInterfaces)
                         {
@@ -77,12 +77,12 @@ namespace RenvoNor.Themes.Server
                             // inherited IStaticGateway counts too.
                             if (objTypeInterface == typeof(IStaticGateway))
                             {
-                                blnImplementsAbstractGateway = true;
+                                blnImplementsStaticGateway = true;
                                 break;
                             }
                         }
 
-                        if (blnImplementsAbstractGateway)
+                        if (blnImplementsStaticGateway)
                         {
                             bool blnHasStaticConstructor = false;
                             // A type initializer is non-public and static, so only gateways
