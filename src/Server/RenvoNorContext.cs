@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using Gizmox.WebGUI.Hosting;
 using Gizmox.WebGUI.Server;
@@ -142,8 +141,6 @@ namespace RenvoNor.Themes.Server
 
                         if (objContext != null)
                         {
-                            string strCurrentTheme = objContext.CurrentTheme;
-
                             // Bumping the cache version and forcing a refresh make clients load
                             // resources again under the new theme.
                             ClearApplicationCache();
@@ -304,7 +301,7 @@ namespace RenvoNor.Themes.Server
                     {
                         // Each gateway type needs a constructor taking one bool; true asks it to
                         // skip initialization.
-                        object objInstance = Activator.CreateInstance(objType, new object[] { true });
+                        Activator.CreateInstance(objType, new object[] { true });
                     }
                 }
 
@@ -399,10 +396,10 @@ namespace RenvoNor.Themes.Server
 
             // Dictionary value order here follows insertion order only while no entries are
             // removed, and that decides include order.
-            mobjDynamicPreScripts.AddRange(objPreScripts.Values.ToList());
-            mobjDynamicPostScripts.AddRange(objPostScripts.Values.ToList());
-            mobjDynamicPreStyles.AddRange(objPreStyles.Values.ToList());
-            mobjDynamicPostStyles.AddRange(objPostStyles.Values.ToList());
+            mobjDynamicPreScripts.AddRange(objPreScripts.Values);
+            mobjDynamicPostScripts.AddRange(objPostScripts.Values);
+            mobjDynamicPreStyles.AddRange(objPreStyles.Values);
+            mobjDynamicPostStyles.AddRange(objPostStyles.Values);
 
             mblnDynamicIncludesInitialized = true;
         }
