@@ -6,7 +6,7 @@ namespace RenvoNor.Themes.Config
     /// <summary>
     /// A static gateway collection configuration.
     /// </summary>
-    [ConfigurationCollection(typeof(RenvoNorScriptLoadConfig))]
+    [ConfigurationCollection(typeof(RenvoNorStaticGatewayConfig))]
     public class RenvoNorStaticGatewayCollection : ConfigurationElementCollection
     {
         /// <summary>
@@ -97,11 +97,11 @@ namespace RenvoNor.Themes.Config
         /// <summary>
         /// Get element key.
         /// </summary>
-        /// <param name="scriptInclude">An element.</param>
-        protected override object GetElementKey(ConfigurationElement scriptInclude)
+        /// <param name="gatewayInclude">An element.</param>
+        protected override object GetElementKey(ConfigurationElement gatewayInclude)
         {
             // GatewayType is the key, so each gateway type should appear once per collection.
-            return ((RenvoNorStaticGatewayConfig)scriptInclude).GatewayType;
+            return ((RenvoNorStaticGatewayConfig)gatewayInclude).GatewayType;
         }
     }
 }
