@@ -9,7 +9,7 @@ namespace RenvoNor.Themes.ResourceLoader
     public class RequiresPostScriptAttribute : RequiresResourceAttribute
     {
         /// <summary>
-        /// Constructs a RequiredIncludeType attribute.
+        /// Constructs a RequiresPostScript attribute.
         /// </summary>
         /// <param name="strIncludeName">The include name.</param>
         public RequiresPostScriptAttribute(string strIncludeName)

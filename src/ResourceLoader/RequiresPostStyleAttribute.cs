@@ -9,7 +9,7 @@ namespace RenvoNor.Themes.ResourceLoader
     public class RequiresPostStyleAttribute : RequiresResourceAttribute
     {
         /// <summary>
-        /// Constructs a RequiredIncludeType attribute.
+        /// Constructs a RequiresPostStyle attribute.
         /// </summary>
         /// <param name="strIncludeName">The include name.</param>
         public RequiresPostStyleAttribute(string strIncludeName)

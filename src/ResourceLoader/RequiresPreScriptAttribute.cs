@@ -9,7 +9,7 @@ namespace RenvoNor.Themes.ResourceLoader
     public class RequiresPreScriptAttribute : RequiresResourceAttribute
     {
         /// <summary>
-        /// Constructs a RequiredIncludeType attribute.
+        /// Constructs a RequiresPreScript attribute.
         /// </summary>
         /// <param name="strIncludeName">The include name.</param>
         public RequiresPreScriptAttribute(string strIncludeName)

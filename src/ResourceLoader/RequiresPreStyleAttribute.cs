@@ -9,7 +9,7 @@ namespace RenvoNor.Themes.ResourceLoader
     public class RequiresPreStyleAttribute : RequiresResourceAttribute
     {
         /// <summary>
-        /// Constructs a RequiredIncludeType attribute.
+        /// Constructs a RequiresPreStyle attribute.
         /// </summary>
         /// <param name="strIncludeName">The include name.</param>
         public RequiresPreStyleAttribute(string strIncludeName)

@@ -3,7 +3,7 @@ namespace RenvoNor.Themes.ResourceLoader
     using System;
 
     /// <summary>
-    /// The IResourceLoadable required include attribute.
+    /// The base required include attribute.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, Inherited = false, AllowMultiple = true)]
     public class RequiresResourceAttribute : Attribute
@@ -21,7 +21,7 @@ namespace RenvoNor.Themes.ResourceLoader
         private string mstrIncludeName = string.Empty;
 
         /// <summary>
-        /// Constructs a RequiredIncludeType attribute.
+        /// Constructs a RequiresResource attribute.
         /// </summary>
         /// <param name="strIncludeName">The include name.</param>
         public RequiresResourceAttribute(string strIncludeName)
